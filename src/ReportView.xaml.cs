@@ -5,8 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using Aspose.Cells;
-using Aspose.Cells.Charts;
 
 using Xceed.Wpf.AvalonDock.Layout;
 
@@ -29,7 +27,7 @@ namespace OBDATEC
         {
             // Here CurrentSelectIndex must be a valid index into LData, since it is used without a
             // range check.
-            if (App.MGDCurrentEWindowDefine == EWindowDefine.Export)
+            if (App.MGDCurrentEWindowDefine == CurrentEWindowDefine.Export)
             {
                 Int32 iSelectIndex = App.GExportIETWordManage.CurrentSelectIndex;
                 IETDataManage cDataManage = App.GExportIETWordManage.LData[iSelectIndex];

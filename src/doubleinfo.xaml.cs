@@ -5,7 +5,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Text.RegularExpressions;
-using MyUIItems;
 
 namespace OBDATEC
 {
@@ -348,12 +347,12 @@ namespace OBDATEC
         /// </summary>
         private void UpdateRadio()
         {
-            // The text is parsed with Convert.ToInt32, so only whole numbers reach the clamp. The
-            // result is then shown with two decimals, for example "1" becomes "1.00".
+            // The text is parsed as a float and clamped to 0..9999, then shown with two decimals,
+            // for example "0.2" becomes "0.20".
             float newvalue = 0;
             try
             {
-                newvalue = Convert.ToInt32(Radio.Text);
+                newvalue = Convert.ToSingle(Radio.Text);
                 if (newvalue < 0)
                     newvalue = 0;
                 if (newvalue > 9999)

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace OBDATEC
+{
+    public class UserControlBase : UserControl
+    {
+    }
+}
