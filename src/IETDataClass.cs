@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.ComponentModel;
 using System.Windows.Resources;
@@ -526,6 +527,193 @@ namespace OBDATEC
             {
                 PropertyChanged(this, new PropertyChangedEventArgs(PropertyName));
             }
+        }
+    }
+
+    /// <summary>
+    /// The values that the double and crack test messages share, with change notification as in
+    /// SingleTestMessage: a setter that changes the value marks the data as edited only in the test
+    /// window, then notifies.
+    /// </summary>
+    public class TestMessageBase : INotifyPropertyChanged
+    {
+        #region 共有属性
+        private string _StrStructID = string.Empty;                   //structureNo
+        private string _StrTestAreaID = string.Empty;                 //checkRangeNo
+        private int _I32SurSpeed;                                     //声速
+        private float _FT1;                                           //T1
+        private float _FT2;                                           //T2
+        private string _StrMeMo = string.Empty;                       //备注
+        public string StrStructID
+        {
+            get { return this._StrStructID; }
+            set { this.SetProperty(ref this._StrStructID, value, "StrStructID"); }
+        }
+        public string StrTestAreaID
+        {
+            get { return this._StrTestAreaID; }
+            set { this.SetProperty(ref this._StrTestAreaID, value, "StrTestAreaID"); }
+        }
+        public int I32SurSpeed
+        {
+            get { return this._I32SurSpeed; }
+            set { this.SetProperty(ref this._I32SurSpeed, value, "I32SurSpeed"); }
+        }
+        public float FT1
+        {
+            get { return this._FT1; }
+            set { this.SetProperty(ref this._FT1, value, "FT1"); }
+        }
+        public float FT2
+        {
+            get { return this._FT2; }
+            set { this.SetProperty(ref this._FT2, value, "FT2"); }
+        }
+        public string StrMeMo
+        {
+            get { return this._StrMeMo; }
+            set { this.SetProperty(ref this._StrMeMo, value, "StrMeMo"); }
+        }
+        #endregion
+
+        /// <summary>
+        /// IDs from the project info and the speed from the sample parameters.
+        /// </summary>
+        protected void SetFileValue(CAppFile cAppFile)
+        {
+            this.StrStructID = cAppFile.projectInfo.StructureNo;
+            this.StrTestAreaID = cAppFile.projectInfo.CheckRangeNo;
+            this.I32SurSpeed = cAppFile.samplePara.Speed;
+        }
+
+        protected void SetProperty<T>(ref T field, T value, string PropertyName)
+        {
+            if (!EqualityComparer<T>.Default.Equals(field, value))
+            {
+                field = value;
+                if (App.MGDCurrentEWindowDefine == CurrentEWindowDefine.TestWindow)
+                    App.GIETDataManage.BIsDeal = true;
+                this.OnPropertyChanged(PropertyName);
+            }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;     // 定义PropertyChanged事件
+        private void OnPropertyChanged(string PropertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(PropertyName));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Holds the two-sensor test values shown in DoubleInfo.
+    /// </summary>
+    public class DoubleTestMessage : TestMessageBase
+    {
+        #region 双传感器测试信息属性
+        private string _StrTestDotID = string.Empty;                  //speedNo
+        private int _I32DeltaL;                                       //测距
+        private float _FSectionFactor;                                //sectionFactor
+        private int _I32ConcreteStrength;                             //concreteStrengthLevel
+        private float _FPoissonRatio;                                 //poissonRatio
+        public string StrTestDotID
+        {
+            get { return this._StrTestDotID; }
+            set { this.SetProperty(ref this._StrTestDotID, value, "StrTestDotID"); }
+        }
+        public int I32DeltaL
+        {
+            get { return this._I32DeltaL; }
+            set { this.SetProperty(ref this._I32DeltaL, value, "I32DeltaL"); }
+        }
+        public float FSectionFactor
+        {
+            get { return this._FSectionFactor; }
+            set { this.SetProperty(ref this._FSectionFactor, value, "FSectionFactor"); }
+        }
+        public int I32ConcreteStrength
+        {
+            get { return this._I32ConcreteStrength; }
+            set { this.SetProperty(ref this._I32ConcreteStrength, value, "I32ConcreteStrength"); }
+        }
+        public float FPoissonRatio
+        {
+            get { return this._FPoissonRatio; }
+            set { this.SetProperty(ref this._FPoissonRatio, value, "FPoissonRatio"); }
+        }
+        #endregion
+        /// <summary>
+        /// The dot ID from the project info, the distance and T1, T2 from the current record
+        /// (CurIndex is 1-based), the factors from the data operator.
+        /// </summary>
+        public void SetValue(CAppFile cAppFile, DataOperate dataOperate)
+        {
+            DoubleData doubleData = dataOperate.datas[dataOperate.CurIndex - 1].CDoubleData;
+            this.SetFileValue(cAppFile);
+            this.StrTestDotID = cAppFile.projectInfo.SpeedNo;
+            this.I32DeltaL = doubleData.I32DeltaL;
+            this.FT1 = doubleData.A1;
+            this.FT2 = doubleData.A2;
+            this.FSectionFactor = dataOperate.Section;
+            this.I32ConcreteStrength = dataOperate.I32ConcectRank;
+            this.FPoissonRatio = dataOperate.FPoissonRatio;
+        }
+    }
+
+    /// <summary>
+    /// Holds the crack test values shown in CrackInfo.
+    /// </summary>
+    public class CrackTestMessage : TestMessageBase
+    {
+        #region 测裂信息属性
+        private string _StrCrackID = string.Empty;                    //裂缝编号
+        private int _I32L1;                                           //L1
+        private int _I32L2;                                           //L2
+        private int _I32L3;                                           //L3
+        private int _I32D;                                            //裂缝深度
+        public string StrCrackID
+        {
+            get { return this._StrCrackID; }
+            set { this.SetProperty(ref this._StrCrackID, value, "StrCrackID"); }
+        }
+        public int I32L1
+        {
+            get { return this._I32L1; }
+            set { this.SetProperty(ref this._I32L1, value, "I32L1"); }
+        }
+        public int I32L2
+        {
+            get { return this._I32L2; }
+            set { this.SetProperty(ref this._I32L2, value, "I32L2"); }
+        }
+        public int I32L3
+        {
+            get { return this._I32L3; }
+            set { this.SetProperty(ref this._I32L3, value, "I32L3"); }
+        }
+        public int I32D
+        {
+            get { return this._I32D; }
+            set { this.SetProperty(ref this._I32D, value, "I32D"); }
+        }
+        #endregion
+        /// <summary>
+        /// The crack ID from the project info, the lengths, times and depth from the current record
+        /// (CurIndex is 1-based).
+        /// </summary>
+        public void SetValue(CAppFile cAppFile, DataOperate dataOperate)
+        {
+            CrackData crackData = dataOperate.datas[dataOperate.CurIndex - 1].CCrackData;
+            this.SetFileValue(cAppFile);
+            this.StrCrackID = cAppFile.projectInfo.SpeedNo;
+            this.I32L1 = crackData.L1;
+            this.I32L2 = crackData.L2;
+            this.I32L3 = crackData.L3;
+            this.FT1 = crackData.A1;
+            this.FT2 = crackData.A2;
+            this.I32D = crackData.I32CrackDeep;
         }
     }
 
