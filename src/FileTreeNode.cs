@@ -117,8 +117,8 @@ namespace OBDATEC
         }
 
         /// <summary>
-        /// Compares the four string properties and the child count. Children are compared by
-        /// reference, not with Equals.
+        /// Equal when the four string properties and the child count match and each child is the
+        /// same object. Children are compared by reference, not with Equals.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -130,10 +130,11 @@ namespace OBDATEC
 
             if (node.Name == Name && node.DispayName == DispayName && node.Icon == Icon && node.AnalysizeFlag == AnalysizeFlag && node.Children.Count == Children.Count)
             {
+                bRet = true;
                 for (int i = 0; i < node.Children.Count; i++)
                 {
-                    if ((object)node.Children[i] == (object)Children[i] && i == (node.Children.Count - 1))
-                        bRet = true;
+                    if ((object)node.Children[i] != (object)Children[i])
+                        bRet = false;
                 }
             }
 

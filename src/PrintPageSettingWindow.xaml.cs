@@ -104,7 +104,8 @@ namespace OBDATEC
             }
         }
         /// <summary>
-        /// Decrease stops at StartPageNum, so the total never drops below the start page.
+        /// Increase adds one page. Decrease stops at StartPageNum, so the total never drops below
+        /// the start page.
         /// </summary>
         private void OnBtnSpinTPageNum(object sender, SpinEventArgs e)
         {
@@ -112,6 +113,10 @@ namespace OBDATEC
             {
                 if (App.PrintPageInfo.PageTotal > App.PrintPageInfo.StartPageNum)
                     App.PrintPageInfo.PageTotal -= 1;
+            }
+            else
+            {
+                App.PrintPageInfo.PageTotal += 1;
             }
         }
 

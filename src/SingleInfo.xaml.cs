@@ -324,10 +324,9 @@ namespace OBDATEC
 
             try
             {
-                // Parsed as an integer, so text such as "0.25" throws FormatException and the
-                // stored FPoissonRatio is restored; the box also accepts only digits through
-                // InputInt.
-                fData = (float)Convert.ToInt32(Radio.Text);
+                // Parsed as a float, so a ratio such as "0.25" is accepted; text that does not
+                // parse restores the stored FPoissonRatio.
+                fData = Convert.ToSingle(Radio.Text);
             }
             catch (FormatException)
             {
