@@ -30,8 +30,11 @@ namespace OBDATEC.Tests
             Assert.Equal(myAppVersionInfo.AppVersionDate, reader.DateString);
             Assert.Equal(new byte[] { 1, 0, 0 }, new[] { reader.FileSourceNum, reader.ImportantNum, reader.MinorNum });
 
+            // Only the company part differs, so the machine check alone cannot refuse it.
+            string own = writer.GenerateNewVersion();
+            string other = "OTHERCO" + own.Substring(own.IndexOf('-'));
             byte[] foreign = new byte[40];
-            System.Text.Encoding.UTF8.GetBytes("OTHERCO-PST-2.0.0-20200101", 0, 26, foreign, 0);
+            System.Text.Encoding.UTF8.GetBytes(other, 0, other.Length, foreign, 0);
             FileVersion refused = new FileVersion();
             Assert.False(refused.ParseFileVersion(foreign));
             Assert.Equal("5.0.0", refused.VersionString);
