@@ -16,9 +16,9 @@ namespace OBDATEC
         /// </summary>
         public int CurIndex { get; set; }
         /// <summary>
-        /// 通道，从 1 开始
+        /// 通道，从 1 开始；双传感器与测裂波形用
         /// </summary>
-        protected int _curChn = 1;
+        public int I32CurrentChn { get; set; } = 1;
 
         private bool _isReDraw;
         public bool IsReDraw
@@ -35,13 +35,13 @@ namespace OBDATEC
         }
 
         /// <summary>
-        /// 波形：第 _curChn 通道的处理后数据
+        /// 波形：第 I32CurrentChn 通道的处理后数据
         /// </summary>
         protected virtual float[] GetCurve(Data data, out int len, out float fMax, out bool bFromBottom)
         {
-            fMax = data.GetAMax(_curChn - 1);
+            fMax = data.GetAMax(I32CurrentChn - 1);
             bFromBottom = false;
-            float[] curve = _curChn - 1 < data.DataRet.Count ? data.DataRet[_curChn - 1] : null;
+            float[] curve = I32CurrentChn - 1 < data.DataRet.Count ? data.DataRet[I32CurrentChn - 1] : null;
             len = curve == null ? 0 : curve.Length;
             return curve;
         }
@@ -113,11 +113,6 @@ namespace OBDATEC
     /// </summary>
     public class DrawDoubleWave : DrawCurveBase
     {
-        public int I32CurrentChn
-        {
-            get { return _curChn; }
-            set { _curChn = value; }
-        }
         public DoubleWaveType EDoubleWaveType { get; set; }
     }
 
@@ -126,11 +121,6 @@ namespace OBDATEC
     /// </summary>
     public class DrawCrackWave : DrawCurveBase
     {
-        public int I32CurrentChn
-        {
-            get { return _curChn; }
-            set { _curChn = value; }
-        }
         public CrackWaveType ECrackWaveType { get; set; }
     }
 }
