@@ -232,6 +232,11 @@ namespace OBDATEC
             {
                 speed = App.GIETDataManage.CCrackTestMessage.I32SurSpeed;
             }
+            catch (System.OverflowException)
+            {
+                // Beyond Int32 range: clamped by its sign like any other value.
+                speed = Convert.ToDouble(this.speed.Text) < 0 ? 0 : 9999;
+            }
             this.speed.Text = speed.ToString();
             this.speed.GetBindingExpression(TextBox.TextProperty).UpdateSource();
         }
@@ -259,6 +264,10 @@ namespace OBDATEC
             {
                 l1 = App.GIETDataManage.CCrackTestMessage.I32L1;
             }
+            catch (System.OverflowException)
+            {
+                l1 = Convert.ToDouble(this.L1.Text) < 1 ? 1 : 5000;
+            }
             this.L1.Text = l1.ToString();
             this.L1.GetBindingExpression(TextBox.TextProperty).UpdateSource();
         }
@@ -282,6 +291,10 @@ namespace OBDATEC
             {
                 l2 = App.GIETDataManage.CCrackTestMessage.I32L2;
             }
+            catch (System.OverflowException)
+            {
+                l2 = Convert.ToDouble(this.L2.Text) < 1 ? 1 : 5000;
+            }
             this.L2.Text = l2.ToString();
             this.L2.GetBindingExpression(TextBox.TextProperty).UpdateSource();
         }
@@ -304,6 +317,10 @@ namespace OBDATEC
             catch (System.FormatException)
             {
                 l3 = App.GIETDataManage.CCrackTestMessage.I32L3;
+            }
+            catch (System.OverflowException)
+            {
+                l3 = Convert.ToDouble(this.L3.Text) < 1 ? 1 : 5000;
             }
             this.L3.Text = l3.ToString();
             this.L3.GetBindingExpression(TextBox.TextProperty).UpdateSource();

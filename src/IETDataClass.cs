@@ -784,9 +784,10 @@ namespace OBDATEC
                 this.SystemSet.Copy(App.GIETSystemSet);
                 string strJson = JsonConvert.SerializeObject(this.SystemSet);
                 // Passing false overwrites the file rather than appending to it.
-                StreamWriter sw = new StreamWriter(IETSystemSetIniFilePath, false);
-                sw.Write(strJson);
-                sw.Close();
+                using (StreamWriter sw = new StreamWriter(IETSystemSetIniFilePath, false))
+                {
+                    sw.Write(strJson);
+                }
                 result = true;
             }
             catch (Exception)

@@ -179,6 +179,7 @@ namespace OBDATEC
             _startPageNum = others.StartPageNum;
             _pageNumType = others.PageNumType;
             _pageTotal = others.PageTotal;
+            _pageNumHeight = others.PageNumHeight;
 
             _isCheckHead = others.IsCheckHead;
             _headHeight = others.HeadHeight;
@@ -204,7 +205,7 @@ namespace OBDATEC
 
         /// <summary>
         /// Overwrites this instance in place, so bindings that point at it keep the same source
-        /// object.
+        /// object, then tells them that every property may have changed.
         /// </summary>
         public void Copy(PrintPageInfo others)
         {
@@ -213,6 +214,7 @@ namespace OBDATEC
             _startPageNum = others.StartPageNum;
             _pageNumType = others.PageNumType;
             _pageTotal = others.PageTotal;
+            _pageNumHeight = others.PageNumHeight;
 
             _isCheckHead = others.IsCheckHead;
             _headHeight = others.HeadHeight;
@@ -233,6 +235,7 @@ namespace OBDATEC
 
             _gutter = others.Gutter;
             _gutterpos = others.GutterPos;
+            OnPropertyChanged(string.Empty);
         }     
 		#endregion
 

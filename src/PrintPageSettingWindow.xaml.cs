@@ -131,7 +131,7 @@ namespace OBDATEC
             Nullable<bool> ret = p.ShowDialog();
             if (ret == true)
             {
-                PrinterName = p.PrintQueue.Description;
+                PrinterName = p.PrintQueue.FullName;
             }
         }
 

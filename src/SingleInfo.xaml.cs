@@ -264,8 +264,6 @@ namespace OBDATEC
 
             try
             {
-                // Only FormatException is caught, so a value beyond Int32 range throws
-                // OverflowException out of this method.
                 iData = Convert.ToInt32(Thikneess.Text);
 
                 if (iData < 0)
@@ -281,6 +279,11 @@ namespace OBDATEC
             catch (FormatException)
             {
                 iData = App.GIETDataManage.CSingleTestMessage.I32TestAreaThick;
+            }
+            catch (OverflowException)
+            {
+                // Beyond Int32 range: clamped by its sign like any other value.
+                iData = Convert.ToDouble(Thikneess.Text) < 0 ? 0 : 9999;
             }
 
             // The text is rewritten before UpdateSource so the bound source receives the clamped
@@ -356,6 +359,10 @@ namespace OBDATEC
             {
                 fData = App.GIETDataManage.CSingleTestMessage.FAnalyseFrequency;
             }
+            catch (OverflowException)
+            {
+                fData = App.GIETDataManage.CSingleTestMessage.FAnalyseFrequency;
+            }
 
             Frequence.Text = fData.ToString("f2");
 
@@ -388,6 +395,10 @@ namespace OBDATEC
             catch (FormatException)
             {
                 iData = App.GIETDataManage.CSingleTestMessage.I32SurSpeed;
+            }
+            catch (OverflowException)
+            {
+                iData = Convert.ToDouble(Speed.Text) < 0 ? 0 : 9999;
             }
 
             Speed.Text = iData.ToString();

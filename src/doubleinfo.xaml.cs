@@ -252,7 +252,7 @@ namespace OBDATEC
             int newvalue = 0;
             try
             {
-                // Only FormatException is caught. Convert.ToInt32 returns 0 for a null string.
+                // Convert.ToInt32 returns 0 for a null string.
                 newvalue = Convert.ToInt32(Distance.Text);
                 if (newvalue < 0)
                     newvalue = 0;
@@ -262,6 +262,11 @@ namespace OBDATEC
             catch (FormatException)
             {
                 newvalue = App.GIETDataManage.CDoubleTestMessage.I32DeltaL;
+            }
+            catch (OverflowException)
+            {
+                // Beyond Int32 range: clamped by its sign like any other value.
+                newvalue = Convert.ToDouble(Distance.Text) < 0 ? 0 : 9999;
             }
 
             Distance.Text = newvalue.ToString();
@@ -385,6 +390,10 @@ namespace OBDATEC
             catch (FormatException)
             {
                 newvalue = App.GIETDataManage.CDoubleTestMessage.I32SurSpeed;
+            }
+            catch (OverflowException)
+            {
+                newvalue = Convert.ToDouble(Speed.Text) < 0 ? 0 : 9999;
             }
 
             Speed.Text = newvalue.ToString();

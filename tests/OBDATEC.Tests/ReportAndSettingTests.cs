@@ -34,13 +34,19 @@ namespace OBDATEC.Tests
         public void CancelCopiesTheSavedSettingsBack()
         {
             PrintPageInfo pageInfo = new PrintPageInfo();
+            pageInfo.PageNumHeight = 10;
             PrintPageInfo backup = new PrintPageInfo(pageInfo);
             pageInfo.LeftMargin = 40;
             pageInfo.PageTotal = 5;
             pageInfo.IsCheckFoot = true;
             pageInfo.HeadContent = "页眉";
+            pageInfo.PageNumHeight = 20;
+            List<string> changed = new List<string>();
+            pageInfo.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
 
             pageInfo.Copy(backup);
+            Assert.Contains(changed, name => string.IsNullOrEmpty(name) || name == "LeftMargin");
+            Assert.Equal(10, pageInfo.PageNumHeight);
             Assert.Equal(31, pageInfo.LeftMargin);
             Assert.Equal(1, pageInfo.PageTotal);
             Assert.False(pageInfo.IsCheckFoot);
