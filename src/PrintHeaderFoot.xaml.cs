@@ -74,11 +74,11 @@ namespace OBDATEC
         {
             // Each target needs its own Binding because the paths differ, and a Binding that is in
             // use can no longer be changed.
-            Binding b1 = new Binding { Source = App.PrintPageInfo };
-            Binding b2 = new Binding { Source = App.PrintPageInfo };
-            Binding b3 = new Binding { Source = App.PrintPageInfo };
-            Binding b4 = new Binding { Source = App.PrintPageInfo };
-            Binding b5 = new Binding { Source = App.PrintPageInfo };
+            Binding bindingCheck = new Binding { Source = App.PrintPageInfo };
+            Binding bindingHeight = new Binding { Source = App.PrintPageInfo };
+            Binding bindingPos = new Binding { Source = App.PrintPageInfo };
+            Binding bindingFont = new Binding { Source = App.PrintPageInfo };
+            Binding bindingContent = new Binding { Source = App.PrintPageInfo };
             if (IsHead)
             {
                 this.group.Header = "页眉";
@@ -87,11 +87,11 @@ namespace OBDATEC
 
                 // Path strings must match PrintPageInfo property names exactly. A misspelt name
                 // does not throw; the control just shows no data.
-                b1.Path = new PropertyPath("IsCheckHead");
-                b2.Path = new PropertyPath("HeadHeight");
-                b3.Path = new PropertyPath("HeadPosIndex");
-                b4.Path = new PropertyPath("HeadFontIndex");
-                b5.Path = new PropertyPath("HeadContent");
+                bindingCheck.Path = new PropertyPath("IsCheckHead");
+                bindingHeight.Path = new PropertyPath("HeadHeight");
+                bindingPos.Path = new PropertyPath("HeadPosIndex");
+                bindingFont.Path = new PropertyPath("HeadFontIndex");
+                bindingContent.Path = new PropertyPath("HeadContent");
             }
             else
             {
@@ -99,20 +99,20 @@ namespace OBDATEC
                 this.check1.Content = "打印页脚";
                 this.labelContent.Content = "页脚内容";
 
-                b1.Path = new PropertyPath("IsCheckFoot");
-                b2.Path = new PropertyPath("FootHeight");
-                b3.Path = new PropertyPath("FootPosIndex");
-                b4.Path = new PropertyPath("FootFontIndex");
-                b5.Path = new PropertyPath("FootContent");
+                bindingCheck.Path = new PropertyPath("IsCheckFoot");
+                bindingHeight.Path = new PropertyPath("FootHeight");
+                bindingPos.Path = new PropertyPath("FootPosIndex");
+                bindingFont.Path = new PropertyPath("FootFontIndex");
+                bindingContent.Path = new PropertyPath("FootContent");
             }
             // These target properties bind two-way by default, so edits are written straight into
             // App.PrintPageInfo. Text that cannot be converted to int is not written back, and the
             // stored value is kept.
-            this.check1.SetBinding(CheckBox.IsCheckedProperty, b1);
-            this.txtHeight.SetBinding(TextBox.TextProperty, b2);
-            this.cmbBoxPos.SetBinding(ComboBox.SelectedIndexProperty, b3);
-            this.cmbBoxFontName.SetBinding(ComboBox.SelectedIndexProperty, b4);
-            this.txtContent.SetBinding(TextBox.TextProperty, b5);
+            this.check1.SetBinding(CheckBox.IsCheckedProperty, bindingCheck);
+            this.txtHeight.SetBinding(TextBox.TextProperty, bindingHeight);
+            this.cmbBoxPos.SetBinding(ComboBox.SelectedIndexProperty, bindingPos);
+            this.cmbBoxFontName.SetBinding(ComboBox.SelectedIndexProperty, bindingFont);
+            this.txtContent.SetBinding(TextBox.TextProperty, bindingContent);
         }
     }
 

@@ -124,29 +124,29 @@ namespace OBDATEC
 			};
             testDay.SetBinding(DatePicker.SelectedDateProperty, bindingCheckDay);
 
-            Binding bindingTestSFID = new Binding("StrStructID")
+            Binding bindingStructID = new Binding("StrStructID")
             {
                 Source = App.GIETDataManage.CSingleTestMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
-            structureNo.SetBinding(TextBox.TextProperty, bindingTestSFID);
+            structureNo.SetBinding(TextBox.TextProperty, bindingStructID);
 
-            Binding bindingTestQYID = new Binding("StrTestAreaID")
+            Binding bindingTestAreaID = new Binding("StrTestAreaID")
             {
                 Source = App.GIETDataManage.CSingleTestMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
-            checkRangeNo.SetBinding(TextBox.TextProperty, bindingTestQYID);
+            checkRangeNo.SetBinding(TextBox.TextProperty, bindingTestAreaID);
 
-            Binding bindingTestCGID = new Binding("StrTestDotID")
+            Binding bindingTestDotID = new Binding("StrTestDotID")
             {
                 Source = App.GIETDataManage.CSingleTestMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
-            speedNo.SetBinding(TextBox.TextProperty, bindingTestCGID);
+            speedNo.SetBinding(TextBox.TextProperty, bindingTestDotID);
 
 			// Explicit trigger: typing never reaches I32TestAreaThick until UpdateThickness clamps
 			// the text and calls UpdateSource on Return.
@@ -176,23 +176,23 @@ namespace OBDATEC
             };
             Grade.SetBinding(ComboBox.SelectedIndexProperty, bindingConcreteStrength);
 
-			Binding bindingPositionRatio = new Binding("FPoissonRatio")
+			Binding bindingPoissonRatio = new Binding("FPoissonRatio")
 			{
 				Source = App.GIETDataManage.CSingleTestMessage,
 				Mode = BindingMode.TwoWay,
 				UpdateSourceTrigger = UpdateSourceTrigger.Explicit,
                 Converter = floatToStringConverter,
 			};
-            Radio.SetBinding(TextBox.TextProperty, bindingPositionRatio);
+            Radio.SetBinding(TextBox.TextProperty, bindingPoissonRatio);
 
-			Binding bindingFilterFreq = new Binding("FAnalyseFrequency")
+			Binding bindingAnalyseFrequency = new Binding("FAnalyseFrequency")
 			{
 				Source = App.GIETDataManage.CSingleTestMessage,
 				Mode = BindingMode.TwoWay,
 				UpdateSourceTrigger = UpdateSourceTrigger.Explicit,
                 Converter = floatToStringConverter,
 			};
-            Frequence.SetBinding(TextBox.TextProperty, bindingFilterFreq);
+            Frequence.SetBinding(TextBox.TextProperty, bindingAnalyseFrequency);
 
 			Binding bindingSurSpeed = new Binding("I32SurSpeed")
 			{

@@ -62,48 +62,48 @@ namespace OBDATEC
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
             TextUnit.SetBinding(TextBox.TextProperty, b_strCheckCompany);
-            Binding b_strCheckBase = new Binding("CheckBase")
+            Binding b_CheckBase = new Binding("CheckBase")
             {
                 Source = App.GIETDataManage.CProjectMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
-            checkBase.SetBinding(ComboBox.SelectedIndexProperty, b_strCheckBase);
-            Binding b_strequepment = new Binding("InstrumentType")
+            checkBase.SetBinding(ComboBox.SelectedIndexProperty, b_CheckBase);
+            Binding b_InstrumentType = new Binding("InstrumentType")
             {
                 Source = App.GIETDataManage.CProjectMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
-            equepment.SetBinding(ComboBox.SelectedIndexProperty, b_strequepment);
+            equepment.SetBinding(ComboBox.SelectedIndexProperty, b_InstrumentType);
 
             // The date pickers go through TestDataConverter in both directions, so the stored
             // BuildDay and CheckDay values keep that converter's format rather than a DateTime.
-            Binding b_I32BuildDay = new Binding("BuildDay")
+            Binding b_BuildDay = new Binding("BuildDay")
             {
                 Source = App.GIETDataManage.CProjectMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
                 Converter = testDataConverter
             };
-            BuildTime.SetBinding(DatePicker.SelectedDateProperty, b_I32BuildDay);
+            BuildTime.SetBinding(DatePicker.SelectedDateProperty, b_BuildDay);
 
-            Binding b_I32CheckDay = new Binding("CheckDay")
+            Binding b_CheckDay = new Binding("CheckDay")
             {
                 Source = App.GIETDataManage.CProjectMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
                 Converter = testDataConverter
             };
-            testDay.SetBinding(DatePicker.SelectedDateProperty, b_I32CheckDay);
+            testDay.SetBinding(DatePicker.SelectedDateProperty, b_CheckDay);
 
-            Binding b_I32PileID = new Binding("StrStructID")
+            Binding b_StrStructID = new Binding("StrStructID")
             {
                 Source = App.GIETDataManage.CDoubleTestMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
-            structureNo.SetBinding(TextBox.TextProperty, b_I32PileID);
+            structureNo.SetBinding(TextBox.TextProperty, b_StrStructID);
 
             Binding b_StrTestAreaID = new Binding("StrTestAreaID")
             {
@@ -113,23 +113,23 @@ namespace OBDATEC
             };
             checkRangeNo.SetBinding(TextBox.TextProperty, b_StrTestAreaID);
 
-            Binding b_I32TestDotID = new Binding("StrTestDotID")
+            Binding b_StrTestDotID = new Binding("StrTestDotID")
             {
                 Source = App.GIETDataManage.CDoubleTestMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
-            SpeedNo.SetBinding(TextBox.TextProperty, b_I32TestDotID);
+            SpeedNo.SetBinding(TextBox.TextProperty, b_StrTestDotID);
 
             // Distance writes to the source on every keystroke. The 0 to 9999 clamp in
             // UpdateDistance only applies when Enter is pressed.
-            Binding b_I32Depth1Pos = new Binding("I32DeltaL")
+            Binding b_I32DeltaL = new Binding("I32DeltaL")
             {
                 Source = App.GIETDataManage.CDoubleTestMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
-            Distance.SetBinding(TextBox.TextProperty, b_I32Depth1Pos);
+            Distance.SetBinding(TextBox.TextProperty, b_I32DeltaL);
 
             // Explicit trigger: typing in T1 leaves FT1 unchanged until UpdateT1 calls
             // UpdateSource.
@@ -151,22 +151,22 @@ namespace OBDATEC
             };
             T2.SetBinding(TextBox.TextProperty, b_FT2);
 
-            Binding b_I32SectionFactor = new Binding("FSectionFactor")
+            Binding b_FSectionFactor = new Binding("FSectionFactor")
             {
                 Source = App.GIETDataManage.CDoubleTestMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.Explicit,
                 Converter = floatToStringConverter
             };
-            SectionValue.SetBinding(TextBox.TextProperty, b_I32SectionFactor);
+            SectionValue.SetBinding(TextBox.TextProperty, b_FSectionFactor);
 
-            Binding b_strConstructionGrade = new Binding("I32ConcreteStrength")
+            Binding b_I32ConcreteStrength = new Binding("I32ConcreteStrength")
             {
                 Source = App.GIETDataManage.CDoubleTestMessage,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
-            Grade.SetBinding(ComboBox.SelectedIndexProperty, b_strConstructionGrade);
+            Grade.SetBinding(ComboBox.SelectedIndexProperty, b_I32ConcreteStrength);
 
             Binding b_FPoissonRatio = new Binding("FPoissonRatio")
             {
