@@ -90,7 +90,7 @@ namespace OBDATEC
             {
                 _curveStyleItemsBk[i] = null;
             }
-            _curveStyleItemsBk = null; ;
+            _curveStyleItemsBk = null;
         } 
     }
 }

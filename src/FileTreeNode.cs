@@ -133,7 +133,7 @@ namespace OBDATEC
                 bRet = true;
                 for (int i = 0; i < node.Children.Count; i++)
                 {
-                    if ((object)node.Children[i] != (object)Children[i])
+                    if (node.Children[i] != Children[i])
                         bRet = false;
                 }
             }

@@ -458,10 +458,10 @@ namespace OBDATEC
             float inteval = dataOperate.Inteval;
             int sampleLen = dataOperate.SampleLen;
             int maxIndex = dataOperate.datas[index - 1].CSingleData.IndexSpecturm;
-            // The peak index and the sample length are cast to float before dividing. Without
+            // The peak index is cast to float, so the sample length divides as a float. Without
             // this, the integer division would truncate the ratio to zero whenever the peak index
             // is below the sample length.
-            this.FAnalyseFrequency = (float)(1000000.0 / inteval * ((float)maxIndex / (float)sampleLen));
+            this.FAnalyseFrequency = (float)(1000000.0 / inteval * ((float)maxIndex / sampleLen));
             // For a file already analysed on the PC, the saved result and the data operator supply
             // every field. Otherwise the IDs come from the project info, and thickness and speed
             // from the channel analysis if it exists, or else from the sample parameters.

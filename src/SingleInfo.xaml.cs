@@ -353,7 +353,7 @@ namespace OBDATEC
             {
                 // Parsed as an integer, so decimal text falls back to the stored
                 // FAnalyseFrequency; a whole number like "50" is shown as "50.00".
-                fData = (float)Convert.ToInt32(Frequence.Text);
+                fData = Convert.ToInt32(Frequence.Text);
             }
             catch (FormatException)
             {
